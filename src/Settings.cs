@@ -79,8 +79,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["AutoRun"] = result.ToString();
+                    dictionary["AutoRun"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -110,8 +109,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    int result = value;
-                    dictionary["Page"] = result.ToString();
+                    dictionary["Page"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -140,8 +138,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["NetOnly"] = result.ToString();
+                    dictionary["NetOnly"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -170,8 +167,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["CheckedRunFromRebro"] = result.ToString();
+                    dictionary["CheckedRunFromRebro"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -200,8 +196,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["RunFromRebro"] = result.ToString();
+                    dictionary["RunFromRebro"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -217,10 +212,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("SerialNumber"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["SerialNumber"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -231,8 +225,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["SerialNumber"] = result;
+                    dictionary["SerialNumber"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -248,10 +241,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("Password"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     // A stored value that is not valid Base64 or fails to decrypt yields an empty
                     // string, so a corrupt entry reads as "no password".
                     try { result = this.CodeLock(dictionary["Password"], false); } catch (System.Exception e) {}
@@ -264,10 +256,9 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
                     // Only the encrypted Base64 form is kept in the dictionary; null or empty is
                     // stored as an empty string.
-                    dictionary["Password"] = this.CodeLock(result, true);
+                    dictionary["Password"] = this.CodeLock(value, true);
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -296,8 +287,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["SavePassword"] = result.ToString();
+                    dictionary["SavePassword"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -326,8 +316,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["Electric"] = result.ToString();
+                    dictionary["Electric"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -355,8 +344,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["NetElectric"] = result.ToString();
+                    dictionary["NetElectric"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -384,8 +372,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["Academic"] = result.ToString();
+                    dictionary["Academic"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -414,8 +401,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["LoginOption"] = result.ToString();
+                    dictionary["LoginOption"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -431,10 +417,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("AuthenticatedUserID"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["AuthenticatedUserID"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -445,8 +430,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["AuthenticatedUserID"] = result;
+                    dictionary["AuthenticatedUserID"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -462,10 +446,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("LoginUserID"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["LoginUserID"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -476,8 +459,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["LoginUserID"] = result;
+                    dictionary["LoginUserID"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -493,10 +475,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("LoginPassword"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     // Uses a separate key and salt from Password, so the two ciphertexts cannot be
                     // swapped between keys; a decryption failure reads as empty.
                     try { result = this.CodeLockLoginPassword(dictionary["LoginPassword"], false); } catch (System.Exception e) {}
@@ -509,9 +490,8 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
                     // Stored encrypted, with null or empty kept as an empty string.
-                    dictionary["LoginPassword"] = this.CodeLockLoginPassword(result, true);
+                    dictionary["LoginPassword"] = this.CodeLockLoginPassword(value, true);
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -540,8 +520,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["LoginSavePassword"] = result.ToString();
+                    dictionary["LoginSavePassword"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -557,10 +536,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("LoginServer"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["LoginServer"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -571,8 +549,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["LoginServer"] = result;
+                    dictionary["LoginServer"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -601,8 +578,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    int result = value;
-                    dictionary["LoginPort"] = result.ToString();
+                    dictionary["LoginPort"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -636,8 +612,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["LoginUseSsl"] = result.ToString();
+                    dictionary["LoginUseSsl"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -653,10 +628,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("SubLoginServer"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["SubLoginServer"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -667,8 +641,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["SubLoginServer"] = result;
+                    dictionary["SubLoginServer"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -698,8 +671,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    int result = value;
-                    dictionary["SubLoginPort"] = result.ToString();
+                    dictionary["SubLoginPort"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -730,8 +702,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["SubLoginUseSsl"] = result.ToString();
+                    dictionary["SubLoginUseSsl"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -760,8 +731,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    bool result = value;
-                    dictionary["UsingSubServer"] = result.ToString();
+                    dictionary["UsingSubServer"] = value.ToString();
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -777,10 +747,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("Server"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["Server"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -791,8 +760,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["Server"] = result;
+                    dictionary["Server"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
@@ -808,10 +776,9 @@ namespace LicenseManager
 			get
 			{
                 try {
-                    string result = null;
                     if (!dictionary.ContainsKey("SubServer"))
                         return (string.Empty);
-                    result = string.Empty;
+                    string result = string.Empty;
                     try { result = dictionary["SubServer"]; } catch (System.Exception e) {}
                     return (result);
                 } finally {
@@ -822,8 +789,7 @@ namespace LicenseManager
 			set
 			{
                 try {
-                    string result = value;
-                    dictionary["SubServer"] = result;
+                    dictionary["SubServer"] = value;
                 } finally {
                     System.GC.KeepAlive(this);
                 }
