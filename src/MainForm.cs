@@ -17,13 +17,7 @@ namespace LicenseManager
 		/// </summary>
 		public MainForm()
 		{
-			try
-			{
-				this.InitializeComponent();
-			}
-			finally
-			{
-			}
+			this.InitializeComponent();
 		}
 
         /// <summary>
@@ -33,9 +27,6 @@ namespace LicenseManager
         {
             if (this.components != null)
                 this.components.Dispose();
-
-            System.GC.KeepAlive(this);
-            return;
         }
 
         /// <summary>
@@ -63,7 +54,6 @@ namespace LicenseManager
 
         }
 
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected override void Dispose(bool disposing)
         {
             // Managed components are released only on an explicit Dispose; base disposal runs in
@@ -83,8 +73,6 @@ namespace LicenseManager
             {
                 base.Dispose(disposing);
             }
-
-            return;
         }
     }
 }

@@ -806,7 +806,7 @@ namespace LicenseManager
 			{
                 // Per-user location of the Sentinel LDK client configuration that LoadHaspSetting
                 // and SaveHaspSetting read and write.
-                return System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData).ToString() + "\\SafeNet Sentinel\\Sentinel LDK\\hasp_104980.ini";
+                return System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\SafeNet Sentinel\\Sentinel LDK\\hasp_104980.ini";
             }
 		}
 		/// <summary>
@@ -886,7 +886,6 @@ namespace LicenseManager
                 exePath = Application.StartupPath + "\\Rebro.exe";
                 *fid = 20;
             }
-            return ;
         }
 
         /// <summary>
