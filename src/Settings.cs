@@ -856,8 +856,6 @@ namespace LicenseManager
                 }
             }
             catch (System.Exception e) { }
-
-            System.GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -966,7 +964,6 @@ namespace LicenseManager
 			// directions.
 			if (string.IsNullOrEmpty(str))
             {
-                System.GC.KeepAlive(this);
                 return ("");
             }
 
@@ -1009,7 +1006,6 @@ namespace LicenseManager
             else
                 result = Convert.ToBase64String(output);
 
-            System.GC.KeepAlive(this);
             return result;
 		}
 
@@ -1024,7 +1020,6 @@ namespace LicenseManager
 			// Null or empty text returns an empty string without running any crypto.
 			if (string.IsNullOrEmpty(str))
             {
-                System.GC.KeepAlive(this);
                 return ("");
             }
 
@@ -1062,7 +1057,6 @@ namespace LicenseManager
             else
                 result = Convert.ToBase64String(output);
 
-            System.GC.KeepAlive(this);
             return result;
 		}
     }
